@@ -330,10 +330,9 @@ namespace TELTATRO.IisKit
 		/// </summary>
 		public static bool DoesVirtualDirectoryExist(ServerManager serverManager, string webSite, string appPath, string webPath)
 		{
-			// Short-circuits so that indexing a missing site or application never happens. The
-			// application check opens a second ServerManager rather than using the given one.
+			// Short-circuits so that indexing a missing site or application never happens.
 			return DoesWebSiteExist(serverManager, webSite) &&
-				DoesApplicationExist(webSite, appPath) &&
+				DoesApplicationExist(serverManager, webSite, appPath) &&
 				( serverManager.Sites[webSite].Applications[appPath].VirtualDirectories[webPath] != null );
 		}
 
