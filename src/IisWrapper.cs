@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using TELTATRO.CoreKit;
 using Microsoft.Web.Administration;
@@ -279,7 +280,10 @@ namespace TELTATRO.IisKit
 				// A pool that is starting, stopping or stopped is left alone, so this only waits
 				// when it actually stops a started pool.
 				if ( appPoolWP.State != ObjectState.Started )
+				{
+					process?.Dispose();
 					return;
+				}
 
 				appPoolWP.Stop();
 
@@ -348,7 +352,7 @@ namespace TELTATRO.IisKit
 			using ( var serverManager = new ServerManager() )
 			{
 				// A missing site or application makes this return silently without creating
-				// anything, so the Try wrapper still logs success.
+				// anything, so the Try wrapper checks for the application first.
 				if ( DoesWebSiteExist(serverManager, webSite) == false )
 					return;
 
@@ -374,6 +378,9 @@ namespace TELTATRO.IisKit
 		{
 			try
 			{
+				if ( DoesApplicationExist(webSite, appPath) == false )
+					return false;
+
 				CreateVirtualDirectory(webSite, appPath, webPath, path);
 				execContext.LogStandard(LocalStrings.Get(2, "Created virtual directory: {0} on site {1}"),
 					appPath, webSite);
@@ -460,6 +467,9 @@ namespace TELTATRO.IisKit
 		{
 			try
 			{
+				if ( DoesWebSiteExist(webSite) == false )
+					return false;
+
 				CreateApplication(webSite, path, appPool, physicalPath);
 				execContext.LogStandard(LocalStrings.Get(4, "Created Web Application: {0} on site {1}"),
 					path, webSite);
@@ -588,6 +598,8 @@ namespace TELTATRO.IisKit
 						else
 						{
 							host = binding.EndPoint.Address.ToString();
+							if ( binding.EndPoint.AddressFamily == AddressFamily.InterNetworkV6 )
+								host = "[" + host + "]";
 						}
 
 						if ( ( binding.Protocol == "http" && binding.EndPoint.Port != 80 ) ||
