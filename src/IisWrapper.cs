@@ -266,26 +266,26 @@ namespace TELTATRO.IisKit
 		{
 			using ( var serverManager = new ServerManager() )
 			{
-				var appPoolWP = serverManager.ApplicationPools[appPool];
-				if ( appPoolWP == null )
+				var pool = serverManager.ApplicationPools[appPool];
+				if ( pool == null )
 					return;
 
 				Process process = null;
 				// The worker process is looked up before stopping, because its entry may be gone
 				// once the pool stops. Only the first worker process is awaited; others in a web
 				// garden are not.
-				if ( appPoolWP.WorkerProcesses.Count > 0 )
-					process = Process.GetProcessById(appPoolWP.WorkerProcesses[0].ProcessId);
+				if ( pool.WorkerProcesses.Count > 0 )
+					process = Process.GetProcessById(pool.WorkerProcesses[0].ProcessId);
 
 				// A pool that is starting, stopping or stopped is left alone, so this only waits
 				// when it actually stops a started pool.
-				if ( appPoolWP.State != ObjectState.Started )
+				if ( pool.State != ObjectState.Started )
 				{
 					process?.Dispose();
 					return;
 				}
 
-				appPoolWP.Stop();
+				pool.Stop();
 
 				if ( process != null )
 				{
