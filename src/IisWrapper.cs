@@ -115,7 +115,7 @@ namespace TELTATRO.IisKit
 		{
 			using ( var serverManager = new ServerManager() )
 			{
-				return new StringList(serverManager.Sites.Cast<Site>().Select(site => site.Name));
+				return new StringList(serverManager.Sites.Select(site => site.Name));
 			}
 		}
 
